@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+
+internal class Settings
+{
+  public string path;
+  public bool h;
+  public bool cpp;
+  public bool cs;
+  public bool upatt;
+  public string upattStrs;
+  public bool cl;
+  public bool violations;
+  public bool metrics;
+  public bool ast;
+  public bool slocs;
+  public bool sproc;
+  public bool logfile;
+  public bool rslt;
+  public bool demo;
+  public bool dbug;
+}
