@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+// console output and the current folder are shared by the whole process
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Run
+{
+  // runs a program's Main as a user starts it and returns what it prints
+  public static string Program(string assembly, params string[] args)
+  {
+    TextWriter console = Console.Out;
+    StringWriter output = new StringWriter();
+    Console.SetOut(output);
+    try
+    {
+      Assembly.Load(assembly).EntryPoint.Invoke(null, new object[] { args });
+    }
+    finally
+    {
+      Console.SetOut(console);
+    }
+    return output.ToString();
+  }
+
+  public static string TempDir()
+  {
+    string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    Directory.CreateDirectory(dir);
+    return dir;
+  }
+}
