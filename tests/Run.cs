@@ -25,6 +25,21 @@ static class Run
     return output.ToString();
   }
 
+  // runs it from the given current folder
+  public static string ProgramIn(string folder, string assembly, params string[] args)
+  {
+    string current = Directory.GetCurrentDirectory();
+    Directory.SetCurrentDirectory(folder);
+    try
+    {
+      return Program(assembly, args);
+    }
+    finally
+    {
+      Directory.SetCurrentDirectory(current);
+    }
+  }
+
   public static string TempDir()
   {
     string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using VisualStudioDemo_Fall11;
 using Results;
 using Navigate;
 

@@ -75,6 +75,13 @@ namespace Project2 {
 
 
         public void makePage(string file) {
+            System.IO.Directory.CreateDirectory(PubDir);
+            string page = System.IO.Path.Combine(PubDir, System.IO.Path.GetFileName(file) + ".htm");
+            string encoded = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(encoded, System.Net.WebUtility.HtmlEncode(System.IO.File.ReadAllText(file)));
+            Inserter ins = new Inserter();
+            ins.TextInsertion(template, encoded, page);
+            System.IO.File.Delete(encoded);
         }
     }
 }
