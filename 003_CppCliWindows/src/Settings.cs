@@ -19,3 +19,17 @@ internal class Settings
   public bool demo;
   public bool dbug;
 }
+
+// conversions for the lines of UserSettings.txt
+internal static class SettingsConversions
+{
+  public static string boolToString(this bool b)
+  {
+    return b ? "true" : "false";
+  }
+
+  public static bool stringToBool(this string s)
+  {
+    return bool.Parse(s);
+  }
+}

@@ -327,7 +327,7 @@ namespace CppCliWindows
         sw.WriteLine(((bool)hMetrics_.IsChecked).boolToString());
         sw.WriteLine(((bool)hAST_.IsChecked).boolToString());
         sw.WriteLine(((bool)hSlocs_.IsChecked).boolToString());
-        sw.WriteLine(((bool)hSproc_.IsChecked).boolToString());
+        sw.WriteLine(((bool)hSprocMode_.IsChecked).boolToString());
         sw.WriteLine(((bool)hRsltMode_.IsChecked).boolToString());
         sw.WriteLine(((bool)hDemoMode_.IsChecked).boolToString());
         sw.WriteLine(((bool)hDbugMode_.IsChecked).boolToString());
@@ -459,7 +459,7 @@ namespace CppCliWindows
 
       logSproc = new Label();
       logSproc.Content = "Show processing mode";
-      hSprocMode_.IsChecked = userSettings_.logfile;
+      hSprocMode_.IsChecked = userSettings_.sproc;
       sprocStack = new StackPanel();
       sprocStack.Orientation = Orientation.Horizontal;
       sprocStack.Children.Add(hSprocMode_);
@@ -1053,6 +1053,12 @@ namespace CppCliWindows
     {
       Dispose(true);
       GC.SuppressFinalize(this);
+    }
+
+    [STAThread]
+    static void Main()
+    {
+      new Application().Run(new WPFCppCliDemo());
     }
   }
 }
