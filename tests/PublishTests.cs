@@ -8,7 +8,7 @@ public class PublishTests
   // a folder two levels below a copy of the shipped template, as bin/Debug is
   private static string RunFolder()
   {
-    string root = Run.TempDir();
+    string root = Directory.CreateTempSubdirectory().FullName;
     File.Copy(Path.Combine(AppContext.BaseDirectory, "Template.htm"), Path.Combine(root, "Template.htm"));
     return Directory.CreateDirectory(Path.Combine(root, "bin", "Debug")).FullName;
   }
@@ -17,7 +17,7 @@ public class PublishTests
   public void PublishesEachSourceAndLinksThem()
   {
     string run = RunFolder();
-    string src = Run.TempDir();
+    string src = Directory.CreateTempSubdirectory().FullName;
     Directory.CreateDirectory(Path.Combine(src, "sub", "deep"));
     File.WriteAllText(Path.Combine(src, "A.cs"), "class A { }\n");
     File.WriteAllText(Path.Combine(src, "sub", "deep", "B.cs"), "List<string> l = x && y;\n");

@@ -39,11 +39,4 @@ static class Run
       Directory.SetCurrentDirectory(current);
     }
   }
-
-  public static string TempDir()
-  {
-    string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-    Directory.CreateDirectory(dir);
-    return dir;
-  }
 }

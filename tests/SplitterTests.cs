@@ -6,7 +6,7 @@ public class SplitterTests
   [Fact]
   public void InsertsFileAfterMarkerLine()
   {
-    string dir = Run.TempDir();
+    string dir = Directory.CreateTempSubdirectory().FullName;
     string template = Path.Combine(dir, "template.txt");
     string inserted = Path.Combine(dir, "inserted.txt");
     string result = Path.Combine(dir, "result.txt");
@@ -23,7 +23,7 @@ public class SplitterTests
   [Fact]
   public void ReportsUnreadableTemplateAndMissingArguments()
   {
-    string dir = Run.TempDir();
+    string dir = Directory.CreateTempSubdirectory().FullName;
     string inserted = Path.Combine(dir, "inserted.txt");
     string result = Path.Combine(dir, "result.txt");
     File.WriteAllText(inserted, "one\n");
