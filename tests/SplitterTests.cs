@@ -21,6 +21,20 @@ public class SplitterTests
   }
 
   [Fact]
+  public void ReleasesInsertedFileWhenTemplateHasNoMarker()
+  {
+    string dir = Directory.CreateTempSubdirectory().FullName;
+    string template = Path.Combine(dir, "template.txt");
+    string inserted = Path.Combine(dir, "inserted.txt");
+    File.WriteAllLines(template, new[] { "top", "bottom" });
+    File.WriteAllLines(inserted, new[] { "one" });
+
+    Run.Program("Splitter", template, inserted, Path.Combine(dir, "result.txt"));
+
+    using (new FileStream(inserted, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+  }
+
+  [Fact]
   public void ReportsUnreadableTemplateAndMissingArguments()
   {
     string dir = Directory.CreateTempSubdirectory().FullName;

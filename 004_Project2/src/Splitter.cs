@@ -35,9 +35,9 @@ namespace Project2 {
                             break;
                         SW.WriteLine(Iline);
                     }
-                    Ins.Close();
                 }
             }
+            Ins.Close();
             SR.Close();
             SW.Close();
             System.IO.StreamReader SW2 = new System.IO.StreamReader(Result);
