@@ -347,8 +347,7 @@ namespace CppCliWindows
       // splitting the status bar into different areas.
       hStatusBar.Items.Add(hStatusBarItem);
       hStatusBarItem.Content = hStatus;
-      Thickness margin = new Thickness(10, 2, 10, 2);
-      hStatusBar.Padding = margin;
+      hStatusBar.Padding = new Thickness(10, 2, 10, 2);
     }
 
     public void setUpTabControl()
@@ -375,10 +374,8 @@ namespace CppCliWindows
       Border edge = null;
 
       edge = new Border();
-      Thickness border = new Thickness(1);
-      edge.BorderThickness = border;
-      Thickness padding = new Thickness(15.0);
-      edge.Margin = padding;
+      edge.BorderThickness = new Thickness(1);
+      edge.Margin = new Thickness(15.0);
       edge.BorderBrush = Brushes.LightGray;
       // Child visual element within the Border
       edge.Child = hExecutionGrid;
@@ -412,10 +409,8 @@ namespace CppCliWindows
       stackPanel = null;
 
       edge = new Border();
-      Thickness border = new Thickness(1);
-      edge.BorderThickness = border;
-      Thickness padding = new Thickness(15.0);
-      edge.Margin = padding;
+      edge.BorderThickness = new Thickness(1);
+      edge.Margin = new Thickness(15.0);
       edge.BorderBrush = Brushes.LightGray;
       // Child visual element within the Border
       edge.Child = hModeGrid;
@@ -473,8 +468,7 @@ namespace CppCliWindows
       stackPanel.Children.Add(sprocStack);
       stackPanel.Orientation = Orientation.Vertical;
 
-      Thickness margin = new Thickness(30);
-      stackPanel.Margin = margin;
+      stackPanel.Margin = new Thickness(30);
       Grid.SetColumn(stackPanel, 0);
       hModeGrid.Children.Add(stackPanel);
     }
@@ -714,21 +708,17 @@ namespace CppCliWindows
       rowDef = new RowDefinition();
       rowDef.Height = new GridLength(50);
       hExecutionGrid.RowDefinitions.Add(rowDef);
-      Thickness margin = new Thickness(40);
-      hExecutionGrid.Margin = margin;
+      hExecutionGrid.Margin = new Thickness(40);
 
       border = new Border();
-      Thickness thickness = new Thickness(1);
-      border.BorderThickness = thickness;
+      border.BorderThickness = new Thickness(1);
       border.BorderBrush = Brushes.Black;
       border.Height = 25;
       border.Child = hExecuteViewTextBox_;
-      Thickness padding = new Thickness(2);
-      hExecuteViewTextBox_.Padding = padding;
+      hExecuteViewTextBox_.Padding = new Thickness(2);
       hExecuteViewTextBox_.Text = "";
       hExecuteViewTextBox_.FontFamily = new FontFamily("Tahoma");
-      FontWeight normalWeight = FontWeights.Normal;
-      hExecuteViewTextBox_.FontWeight = normalWeight;
+      hExecuteViewTextBox_.FontWeight = FontWeights.Normal;
       hExecuteViewTextBox_.FontSize = 14;
 
       Grid.SetRow(border, 0);
@@ -769,8 +759,7 @@ namespace CppCliWindows
     {
       ColumnDefinition columnDef = null;
 
-      Thickness margin = new Thickness(10);
-      hSetupGrid.Margin = margin;
+      hSetupGrid.Margin = new Thickness(10);
       hSetupTab.Content = hSetupGrid;
 
       columnDef = new ColumnDefinition();
@@ -871,20 +860,17 @@ namespace CppCliWindows
       stackPanel.Children.Add(hPathLabel_);
       stackPanel.Children.Add(hPathPanel_);
       stackPanel.Orientation = Orientation.Vertical;
-      Thickness padding = new Thickness(10);
-      stackPanel.Margin = padding;
+      stackPanel.Margin = new Thickness(10);
       stackPanel.Name = "StackPanelLeft";
 
       border = new Border();
       border.Child = stackPanel;
       border.BorderBrush = Brushes.LightGray;
-      Thickness borderThickness = new Thickness(1);
-      border.BorderThickness = borderThickness;
+      border.BorderThickness = new Thickness(1);
       border.MinWidth = 200;
 
       // space on either side of Border
-      Thickness margin = new Thickness(5);
-      border.Margin = margin;
+      border.Margin = new Thickness(5);
 
       Grid.SetColumn(border, 0);
       hSetupGrid.Children.Add(border);
@@ -895,11 +881,9 @@ namespace CppCliWindows
     private void setUpPathPanel()
     {
       hPathLabel_.Content = "analysis path";
-      Thickness padding = new Thickness(2);
-      hSetupViewTextBox_.Padding = padding;
+      hSetupViewTextBox_.Padding = new Thickness(2);
       hSetupViewTextBox_.FontFamily = new FontFamily("Tahoma");
-      FontWeight normalWeight = FontWeights.Normal;
-      hSetupViewTextBox_.FontWeight = normalWeight;
+      hSetupViewTextBox_.FontWeight = FontWeights.Normal;
       hSetupViewTextBox_.FontSize = 14;
 
       hPathPanel_.Children.Add(hSetupViewTextBox_);
@@ -909,8 +893,7 @@ namespace CppCliWindows
     {
       hPattLabel_.Content = "Search Parameters";
       hPattLabel_.FontSize = 16;
-      Thickness df = new Thickness(10);
-      hPattLabel_.Margin = df;
+      hPattLabel_.Margin = new Thickness(10);
 
       hHdrsLabel_.Content = "*.h";
       hHdrs_.IsChecked = userSettings_.h;
@@ -960,8 +943,7 @@ namespace CppCliWindows
       checkboxLabels = new Label();
       checkboxLabels.Content = "Detailed Displays";
       checkboxLabels.FontSize = 16;
-      Thickness df = new Thickness(10);
-      checkboxLabels.Margin = df;
+      checkboxLabels.Margin = new Thickness(10);
 
       hViolationsLabel_.Content = "Show Violations Summary";
       hViolations_.IsChecked = userSettings_.violations;
@@ -993,8 +975,7 @@ namespace CppCliWindows
 
       spacer1 = new Label();
       spacer1.Content = "";
-      Thickness mgn = new Thickness(5);
-      spacer1.Margin = mgn;
+      spacer1.Margin = new Thickness(5);
       spacer1.HorizontalAlignment = HorizontalAlignment.Left;
 
       stackPanel = new StackPanel();
@@ -1005,17 +986,14 @@ namespace CppCliWindows
       stackPanel.Children.Add(SlocsStack);
       stackPanel.Children.Add(spacer1);
       stackPanel.Orientation = Orientation.Vertical;
-      Thickness margin = new Thickness(10);
-      stackPanel.Margin = margin;
+      stackPanel.Margin = new Thickness(10);
 
       border = new Border();
       border.Child = stackPanel;
       border.BorderBrush = Brushes.LightGray;
-      Thickness borderThickness = new Thickness(1);
-      border.BorderThickness = borderThickness;
+      border.BorderThickness = new Thickness(1);
       border.MinWidth = 200;
-      Thickness margin1 = new Thickness(5);
-      border.Margin = margin1;
+      border.Margin = new Thickness(5);
 
       Grid.SetColumn(border, 1);
       hSetupGrid.Children.Add(border);
