@@ -200,7 +200,6 @@ namespace CppCliWindows
       if (!Directory.Exists(resourcesPath))
         throw new Exception("invalid settings path");
       resourcesPath += @"\UserSettings.txt";
-      sr = null;
       try
       {
         sr = new StreamReader(resourcesPath);
@@ -246,7 +245,6 @@ namespace CppCliWindows
         hExecuteViewStartButton_.IsEnabled = true;
         if (hUPattList_.Items.Count > 0)
         {
-          fn = hUPattList_.Items[0].ToString();
           if (hUPattList_.Items[0].ToString() == upat)
           {
             hHdrs_.IsChecked = true;
@@ -302,9 +300,8 @@ namespace CppCliWindows
       if (!Directory.Exists(resourcesPath))
         throw new Exception("invalid settings path path");
       resourcesPath += @"\UserSettings.txt";
-      sw = null;
-      uint numChkboxes;
-      uint i;
+      int numChkboxes;
+      int i;
       string upattStrs = null;
       try
       {
@@ -315,12 +312,12 @@ namespace CppCliWindows
         sw.WriteLine(((bool)hCSharp_.IsChecked).boolToString());
         sw.WriteLine(((bool)hUPatt_.IsChecked).boolToString());
 
-        numChkboxes = (uint)(hUPattList_.Items.Count);
+        numChkboxes = hUPattList_.Items.Count;
         for (i = 0; i < numChkboxes - 1; ++i)
         {
-          upattStrs += hUPattList_.Items[(int)i] + ",";
+          upattStrs += hUPattList_.Items[i] + ",";
         }
-        upattStrs += hUPattList_.Items[(int)(numChkboxes - 1)];
+        upattStrs += hUPattList_.Items[numChkboxes - 1];
         sw.WriteLine(upattStrs);
         sw.WriteLine(((bool)hClear_.IsChecked).boolToString());
         sw.WriteLine(((bool)hViolations_.IsChecked).boolToString());
@@ -403,10 +400,6 @@ namespace CppCliWindows
       StackPanel sprocStack;
       Label logRslt,  logDemo, logDbug, logLogF, logSproc;
       ColumnDefinition columnDef = null;
-      
-      logDemo = logDbug = logLogF = logRslt = logSproc = null;
-      demoStack = dbugStack = logFileStack = rsltStack  =  sprocStack = null;
-      stackPanel = null;
 
       edge = new Border();
       edge.BorderThickness = new Thickness(1);
@@ -489,10 +482,10 @@ namespace CppCliWindows
 
       if (hUPatt_.IsChecked == true)
       {
-        for (uint i = 0; i < hUPattList_.Items.Count; ++i)
+        for (int i = 0; i < hUPattList_.Items.Count; ++i)
         {
-          if (hUPattList_.Items[(int)i].ToString() != "FolderSelection")
-            cmdLine_ += " \"" + hUPattList_.Items[(int)i].ToString().Replace("\"", "") + "\"";
+          if (hUPattList_.Items[i].ToString() != "FolderSelection")
+            cmdLine_ += " \"" + hUPattList_.Items[i].ToString().Replace("\"", "") + "\"";
         }
       }
       if (hSlocs_.IsChecked == true)
@@ -527,8 +520,6 @@ namespace CppCliWindows
     {
       string resourcesPath = null;
       ProcessStartInfo procStartInfo = null;
-      Exception ex = null;
-      Process process = null;
 
       Console.Clear();
       procStartInfo = new ProcessStartInfo();
@@ -550,11 +541,10 @@ namespace CppCliWindows
         procStartInfo.FileName = resourcesPath;
         setCmdLineArgs();
         procStartInfo.Arguments = cmdLine_;
-        process = Process.Start(procStartInfo);
+        Process.Start(procStartInfo);
       }
-      catch (Exception exThrown)
+      catch (Exception ex)
       {
-        ex = exThrown;
         Console.Write("\n{0} = {1}", ex.Message, resourcesPath);
         Console.Write("\n{0}\n", "try rebuilding CodeAnalyzer");
       }
@@ -577,7 +567,6 @@ namespace CppCliWindows
       WinForms.DialogResult result = WinForms.DialogResult.None;
       string fn = null;
       upat = "FolderSelection";
-      result = WinForms.DialogResult.None;
       hOpenFileDialog.CheckPathExists = true;
       hOpenFileDialog.CheckFileExists = false;
       hOpenFileDialog.ShowReadOnly = false;
@@ -603,7 +592,6 @@ namespace CppCliWindows
         hExecuteViewStartButton_.IsEnabled = true;
         if (hUPattList_.Items.Count > 0)
         {
-          fn = hUPattList_.Items[0].ToString();
           if (hUPattList_.Items[0].ToString() == upat)
           {
             hHdrs_.IsChecked = true;
@@ -631,7 +619,6 @@ namespace CppCliWindows
       string fn = null;
 
       upat = "FolderSelection";
-      result = WinForms.DialogResult.None;
       hOpenFileDialog.CheckPathExists = true;
       hOpenFileDialog.CheckFileExists = false;
       hOpenFileDialog.ShowReadOnly = false;
@@ -659,7 +646,6 @@ namespace CppCliWindows
           path_ = path;
         }
         hExecuteViewStartButton_.IsEnabled = true;
-        fn = hUPattList_.Items[0].ToString();
         if (hClear_.IsChecked == true && hUPattList_.Items[0].ToString() == upat)
         {
           hHdrs_.IsChecked = true;
@@ -704,7 +690,6 @@ namespace CppCliWindows
       Border border;
       RowDefinition rowDef = null;
 
-      border = null;
       rowDef = new RowDefinition();
       rowDef.Height = new GridLength(50);
       hExecutionGrid.RowDefinitions.Add(rowDef);
@@ -730,7 +715,6 @@ namespace CppCliWindows
       Label spacer;
       RowDefinition rowDef = null;
 
-      spacer = null;
       rowDef = new RowDefinition();
       rowDef.Height = new GridLength(75);
       hExecutionGrid.RowDefinitions.Add(rowDef);
@@ -829,9 +813,6 @@ namespace CppCliWindows
       Label spacer1 = null;
       Label spacer2;
       Label spacer3 = null;
-      spacer2 = null;
-      stackPanel = null;
-      border = null;
 
       setupFileList();
       setUpSearchButtons();
@@ -932,14 +913,6 @@ namespace CppCliWindows
 
       Label checkboxLabels = null;
 
-      violationsStack = null;
-      metricsStack = null;
-      ASTStack = null;
-      SlocsStack = null;
-      spacer1 = null;
-      stackPanel = null;
-      border = null;
-    
       checkboxLabels = new Label();
       checkboxLabels.Content = "Detailed Displays";
       checkboxLabels.FontSize = 16;
