@@ -40,10 +40,10 @@ namespace Project2 {
             Ins.Close();
             SR.Close();
             SW.Close();
-            System.IO.StreamReader SW2 = new System.IO.StreamReader(Result);
-            string output = SW2.ReadToEnd();
+            System.IO.StreamReader ResultReader = new System.IO.StreamReader(Result);
+            string output = ResultReader.ReadToEnd();
             Console.Write("\n{0}\n\n", output);
-            SW2.Close();
+            ResultReader.Close();
         }
 
         static void Main(string[] args) {
