@@ -50,7 +50,6 @@ namespace CppCliWindows
     CheckBox hMetrics_;
     CheckBox hAST_;
     CheckBox hSlocs_;
-    CheckBox hSproc_;
     Label hHdrsLabel_;
     Label hImplsLabel_;
     Label hCSharpLabel_;
@@ -114,7 +113,6 @@ namespace CppCliWindows
       hMetrics_ = new CheckBox();
       hAST_ = new CheckBox();
       hSlocs_ = new CheckBox();
-      hSproc_ = new CheckBox();
       hHdrsLabel_ = new Label();
       hImplsLabel_ = new Label();
       hCSharpLabel_ = new Label();
